@@ -1,0 +1,5 @@
+public interface Undoable
+{
+    void Record();
+    void Undo();
+}
