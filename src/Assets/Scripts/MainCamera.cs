@@ -81,3 +81,10 @@ public sealed class PostOutlineRenderer : PostProcessEffectRenderer<PostOutline>
         }
     }
 }
+
+public enum OutlinePass
+{
+    Horizontal,
+    Vertical,
+    Merge,
+}
