@@ -58,6 +58,7 @@ public class PlayerInput : MonoBehaviour
         {
             return;
         }
+        ProcessInput();
         ProcessTouchInput();
     }
 
