@@ -90,7 +90,7 @@ public static class Program
     public static PostProcessRenderContext Render(bool isSceneView)
     {
         PostProcessEffectRenderer renderer = (PostProcessEffectRenderer)System.Activator.CreateInstance(typeof(PostOutline).GetCustomAttribute<PostProcessAttribute>().renderer);
-        renderer.SetSettings(new PostOutline());
+        renderer.SetSettings(new PostOutline { resWidth = new IntParameter { value = 400 } });
         PostProcessRenderContext context = new PostProcessRenderContext
         {
             screenWidth = Camera.main.pixelWidth,
