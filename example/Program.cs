@@ -203,7 +203,9 @@ public static class Program
                 char mark = rows[row][x];
                 if (mark == '#')
                 {
-                    Make("Wall", cell).AddComponent<Collider>().gameObject.layer = LayerMask.NameToLayer("Obstacle");
+                    GameObject wall = Make("Wall", cell);
+                    wall.layer = LayerMask.NameToLayer("Obstacle");
+                    wall.AddComponent<Collider>();
                 }
                 else if (mark == '+' || mark == '-')
                 {
