@@ -113,9 +113,10 @@ public static class Program
             Animator whale = Object.FindObjectOfType<Whale>().whaleAnimator;
             status += $"\n  won {Manager.GetManager().win}; whale Talk {whale.GetBool("Talk")}, Laugh {whale.GetBool("Laugh")}";
         }
-        if (Object.FindObjectOfType<NavMeshAgent>())
+        NavMeshAgent ship = Object.FindObjectOfType<NavMeshAgent>();
+        if (ship)
         {
-            status += $"\n  ship at {Object.FindObjectOfType<NavMeshAgent>().transform.position}; flags: "
+            status += $"\n  ship at {ship.transform.position}; flags: "
                 + string.Join(", ", Object.FindObjectsOfType<Level>().Where(l => l.flag.activeSelf).Select(l => l.levelName));
         }
         if (Object.FindObjectOfType<SeagullGenerator>())

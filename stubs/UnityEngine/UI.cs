@@ -67,10 +67,10 @@ namespace UnityEngine.AI
 
         private void Update()
         {
-            Vector3 way = destination - transform.position;
-            float step = speed * Time.deltaTime;
             if (_hasPath)
             {
+                Vector3 way = destination - transform.position;
+                float step = speed * Time.deltaTime;
                 transform.position = way.magnitude <= step ? destination : transform.position + way * (step / way.magnitude);
             }
         }
