@@ -164,6 +164,13 @@ public class GameTests
         Program.Do("call Manager Undo");
         Program.Do("call Manager Undo");
         Assert.Equal(Vector3.zero, Piece("A").transform.position);
+        PlayLevel("Scene 2", "press Up", "wait 0.15", "press Undo", "wait 0.4");
+        Assert.Equal(Vector3.zero, Piece("A").transform.position);
+        Assert.True(Piece("A").isActive);
+        Assert.Equal(Vector3.zero, Piece("A").GetComponent<BoxPlayer>().sadEffect.transform.localScale);
+        Program.Do("press Up");
+        Program.Do("wait 0.4");
+        Assert.Equal(new Vector3(0, 0, 1), Piece("A").transform.position);
     }
 
     [Fact]
@@ -250,9 +257,10 @@ public class GameTests
         Assert.Equal(new[]
         {
             "GetTemporaryRT _Standard 400x300 Default Bilinear",
+            "GetTemporaryRT _OutlineTex 400x300 Default Bilinear",
             $"Blit source -> _Standard pass {(int)OutlinePass.Horizontal}",
-            $"Blit _Standard -> _Standard pass {(int)OutlinePass.Vertical}",
-            "SetGlobalTexture _OutlineTex _Standard",
+            $"Blit _Standard -> _OutlineTex pass {(int)OutlinePass.Vertical}",
+            "SetGlobalTexture _OutlineTex _OutlineTex",
             $"Blit source -> destination pass {(int)OutlinePass.Merge}",
         }, context.command.commands);
         Assert.Equal(new[] { "Blit source -> destination" }, Program.Render(true).command.commands);

@@ -202,5 +202,10 @@ namespace UnityEngine
         public void StopCoroutine(string methodName)
         {
         }
+
+        public void StopAllCoroutines()
+        {
+            Engine.routines.RemoveAll(r => r.owner == this);
+        }
     }
 }

@@ -67,15 +67,18 @@ public sealed class PostOutlineRenderer : PostProcessEffectRenderer<PostOutline>
 
             //声明一个缓冲RT
             int sceneIndex = Shader.PropertyToID("_Standard");
+            int outlineIndex = Shader.PropertyToID("_OutlineTex");
             //获取RT
             context.GetScreenSpaceTemporaryRT(context.command, sceneIndex, 0, context.sourceFormat, RenderTextureReadWrite.Default, FilterMode.Bilinear
+                , settings.resWidth, (int)(settings.resWidth * ratio));
+            context.GetScreenSpaceTemporaryRT(context.command, outlineIndex, 0, context.sourceFormat, RenderTextureReadWrite.Default, FilterMode.Bilinear
                 , settings.resWidth, (int)(settings.resWidth * ratio));
             //横向边缘检测
             RuntimeUtilities.BlitFullscreenTriangle(context.command, context.source, sceneIndex, sheet, (int)(OutlinePass.Horizontal));
             //边缘筛选
-            RuntimeUtilities.BlitFullscreenTriangle(context.command, sceneIndex, sceneIndex, sheet, (int)(OutlinePass.Vertical));
+            RuntimeUtilities.BlitFullscreenTriangle(context.command, sceneIndex, outlineIndex, sheet, (int)(OutlinePass.Vertical));
             //传入边缘纹理
-            context.command.SetGlobalTexture("_OutlineTex", sceneIndex);
+            context.command.SetGlobalTexture("_OutlineTex", outlineIndex);
             //叠加渲染画面
             RuntimeUtilities.BlitFullscreenTriangle(context.command, context.source, context.destination, sheet, (int)(OutlinePass.Merge));
         }

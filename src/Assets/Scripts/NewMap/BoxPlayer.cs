@@ -81,6 +81,7 @@ public class BoxPlayer : MonoBehaviour, Undoable
     {
         bool state = _states.Pop();
         _playerMovement.isActive = state;
+        StopAllCoroutines();
         if (state)
         {
             sadEffect.Stop();

@@ -162,7 +162,11 @@ public class PlayerMovement : MonoBehaviour, Undoable
         {
             effect.Stop();
         }
-        StopCoroutine("Move");
+        StopAllCoroutines();
+        isWalking = false;
+        isGlobalWalking = false;
+        isPushing = false;
+        _velocity = 0;
 
         Vector3 lastPosition = _lastPositions.Pop();
         _transform.position = lastPosition;
