@@ -153,8 +153,7 @@ public class Manager : MonoBehaviour
         while ((f = (Time.time - startTime) / cameraFadeTime) < 1)
         {
             f = Mathf.Sin(f * Mathf.PI / 2);
-            float color = a + f * fadeDirection;
-            camera.orthographicSize = color;
+            camera.orthographicSize = a + f * fadeDirection;
             yield return null;
         }
         camera.orthographicSize = b;
