@@ -27,7 +27,7 @@ public class BoxGrid : MonoBehaviour
 
     private void OnDrawGizmos()
     {
-        Gizmos.color = type == 0 ? Color.white : Color.blue;
+        Gizmos.color = type == GridType.light ? Color.white : Color.blue;
         Gizmos.DrawCube(transform.position, Vector3.one * 0.3f);
 
     }
