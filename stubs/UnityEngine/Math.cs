@@ -74,7 +74,6 @@ namespace UnityEngine
     {
         public const float PI = MathF.PI;
 
-        public static float Floor(float f) => MathF.Floor(f);
         public static float Abs(float f) => MathF.Abs(f);
         public static float Sin(float f) => MathF.Sin(f);
         public static int Min(int a, int b) => Math.Min(a, b);

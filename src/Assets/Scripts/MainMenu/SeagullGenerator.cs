@@ -22,7 +22,7 @@ public class SeagullGenerator : MonoBehaviour
     IEnumerator Generate()
     {
         yield return new WaitForSeconds(Random.Range(generateGap.x, generateGap.y));
-        int formIndex = (int)(Mathf.Floor(Random.Range(0, positions.Length)));
+        int formIndex = Random.Range(0, positions.Length);
         Vector3 toward = -positions[formIndex];
         toward.y = 0;
         Instantiate(seaGull, positions[formIndex], Quaternion.LookRotation(toward));
