@@ -144,10 +144,10 @@ namespace UnityEngine
             return gameObject.GetComponentInChildren<T>();
         }
 
-        public bool TryGetComponent(Type type, out Component component)
+        public bool TryGetComponent<T>(out T component)
         {
-            component = gameObject.components.FirstOrDefault(type.IsInstanceOfType);
-            return component;
+            component = GetComponent<T>();
+            return component != null;
         }
     }
 

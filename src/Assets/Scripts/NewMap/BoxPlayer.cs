@@ -44,9 +44,9 @@ public class BoxPlayer : MonoBehaviour, Undoable
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.TryGetComponent(typeof(BoxGrid), out Component grid))
+        if (other.TryGetComponent(out BoxGrid grid))
         {
-            if ((grid as BoxGrid).SetBox(_playerMovement))
+            if (grid.SetBox(_playerMovement))
             {
                 if (_playerMovement.isActive)
                 {
