@@ -22,10 +22,10 @@ public class SeagullGenerator : MonoBehaviour
     IEnumerator Generate()
     {
         yield return new WaitForSeconds(Random.Range(generateGap.x, generateGap.y));
-        int formIndex = Random.Range(0, positions.Length);
-        Vector3 toward = -positions[formIndex];
+        int fromIndex = Random.Range(0, positions.Length);
+        Vector3 toward = -positions[fromIndex];
         toward.y = 0;
-        Instantiate(seaGull, positions[formIndex], Quaternion.LookRotation(toward));
+        Instantiate(seaGull, positions[fromIndex], Quaternion.LookRotation(toward));
         StartCoroutine(Generate());
     }
 
