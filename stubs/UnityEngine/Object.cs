@@ -1,5 +1,4 @@
 // Stands in for Unity (UnityEngine) and is no part of the game: objects, components and behaviours.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
